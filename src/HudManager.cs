@@ -375,7 +375,7 @@ public class HudManager : MonoBehaviour {
 	public void ShowTutoPopup ()
 	{
 		TutoPopup.Instance.GetComponent<Canvas>().sortingOrder = FirstPopupZorder + activePopups.Count;
-		activePopups.Add(Statpopup.Instance);
+		activePopups.Add(TutoPopup.Instance);
 		TutoPopup.Instance.Show();
 	}
 

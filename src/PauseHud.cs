@@ -100,8 +100,8 @@ public class PauseHud : Hud {
 		SoundManager.ins.UnDropVolumeAfterPause();
 		SoundManager.ins.SetGameMusicState(-1,true);
 		Player.Instance.SetGameColorState(0,true);
-		SoundManager.ins.StopGame();
-		SoundManager.ins.PlayMenu();
+		SoundBank.Instance.StopGame();
+		SoundBank.Instance.PlayMenu();
 		HudManager.Instance.Show(AllScreens.Home);
 	}
 
@@ -116,7 +116,7 @@ public class PauseHud : Hud {
 		// paused.
 		Player.Instance.IsPaused = false;
 		Player.Instance.UnPause();
-		SoundManager.ins.StopGame();
+		SoundBank.Instance.StopGame();
 		Player.Instance.Reset();
 		HudManager.Instance.Show(AllScreens.Ingame);
 	}

@@ -119,18 +119,18 @@ public class SurchauffeBar : MonoBehaviour {
 		// unchanged.
 		if(CurrentState>MaxLimit){
 			if(Player.Instance.isInGame){
-				SoundManager.ins.PlayShoSurchauffe();
+				SoundBank.Instance.PlayShoSurchauffe();
 			}
 			CurrentState = MaxLimit;
 		} else {
 			UpdateVisuel();
 			if(Player.Instance.isInGame){
-				SoundManager.ins.PLayShot();
+				SoundBank.Instance.PLayShot();
 			}
 			// Reaching the limit stops cooling. Clean then resets the gauge to 0 and restarts
 			// cooling after surchauffeTime.
 			if(CurrentState==MaxLimit){
-				SoundManager.ins.PlaySurchauffeMalus();
+				SoundBank.Instance.PlaySurchauffeMalus();
 				CancelInvoke ("Decrease");
 				if(HudManager.Instance.useProHud.val){
 					GameProHud.Instance.surchauffeLabel.gameObject.SetActive(true);
@@ -154,7 +154,7 @@ public class SurchauffeBar : MonoBehaviour {
 
 
 	public void ForceSurchauffe(){
-		SoundManager.ins.PlaySurchauffeMalus();
+		SoundBank.Instance.PlaySurchauffeMalus();
 
 		CurrentState = MaxLimit;
 		UpdateVisuel();
