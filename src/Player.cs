@@ -54,7 +54,7 @@ public class Player : MonoBehaviour {
 	public float lazerDuration = 0.1f;
 
 	/// <summary>
-	/// Camera background per colour state; state 0 is the menus'.
+	/// Camera background per colour state; state 0 is the menus', 1 a round's start.
 	/// </summary>
 	public Color[] gameColors;
 	public float colorFadeTime = 1f;
@@ -90,6 +90,7 @@ public class Player : MonoBehaviour {
 		SurchauffeBar.Instance.Reset();
 		SoundBank.Instance.StopMenu();
 		SoundManager.ins.SetGameMusicState(0, true);
+		SetGameColorState(1, false);
 		RefreshHud();
 		if (!tutoDone.val) {
 			inTuto = true;

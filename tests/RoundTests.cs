@@ -38,6 +38,7 @@ public class RoundTests
 		Host.Run(0.5f);
 		Assert.Equal(AllScreens.Ingame, Hm.current);
 		Assert.InRange(P.distanceTotale, 14.9f, 15.1f);
+		Assert.Equal(P.gameColors[1], Camera.main.backgroundColor);
 		Assert.Equal(new[] { "4", "" + (int)P.distanceTotale, "250" }, new[] { hud.timeLabel.text, hud.distanceLabel.text, hud.scoreLabel.text });
 		Host.Run(4.5f);
 		Assert.Equal(AllScreens.GoodJob, Hm.current);
