@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.Advertisements;
 using Xunit;
 using static TestScene;
 
@@ -107,7 +108,7 @@ public class RoundTests
 		Host.Run(2f);
 		Assert.Equal(AllScreens.GoodJob, Hm.current);
 		MissionPopup pop = UnityEngine.Object.FindObjectsOfType<MissionPopup>().Single();
-		Assert.Equal(new[] { "Mission complete!", "Score 5000 points in one game", "+ 100", "+ 200" },
+		Assert.Equal(new[] { "Mission complete!", "Score 5000 points in total", "+ 100", "+ 200" },
 			new[] { pop.title.text, pop.message.text, pop.goldGain.text, pop.XpGain.text });
 		Assert.Equal("+ 152", GameOverHud.Instance.goldGainLabel.text);
 		Assert.Equal("+ 5450", GameOverHud.Instance.xpGainLabel.text);
@@ -216,5 +217,39 @@ public class RoundTests
 		Go(MenuBarHud.Instance.PlayClicked);
 		Assert.False(P.inTuto || Shown(TutoPopup.Instance));
 		Assert.InRange(P.timer.secondes, 0.9f, 1.1f);
+	}
+
+	[Fact]
+	public void GoldLabelsGiveAnimatedSpendClampedAndAfford()
+	{
+		Fresh();
+		GoldManager g = GoldManager.Instance;
+		g.GiveGold(100);
+		Assert.Equal("100", g.goldLabels[0].text);
+		g.GiveGoldWithAnim(100);
+		Assert.True(g.CanAfford(200));
+		Host.Run(1f);
+		Assert.InRange(int.Parse(g.goldLabels[0].text), 101, 199);
+		Host.Run(1.2f);
+		Assert.Equal("200", g.goldLabels[1].text);
+		g.RemoveGold(250);
+		Assert.Equal(new[] { 0, 250 }, new[] { g.GetGoldNumber(), g.AllGoldSpent.val });
+		Assert.Equal("0", g.goldLabels[0].text);
+		Assert.False(g.CanAfford(1));
+	}
+
+	[Fact]
+	public void RewardedVideoOnResultsPaysFiftyWhenFinishedAndHidesItsButton()
+	{
+		Play(1f);
+		Host.Run(1.5f);
+		GameOverHud r = GameOverHud.Instance;
+		Assert.True(r.videoButton.activeSelf);
+		int before = GoldManager.Instance.GoldAmount.val;
+		r.GoodJobUnityAdsResult(ShowResult.Skipped);
+		Assert.False(r.videoButton.activeSelf);
+		Assert.Equal(before, GoldManager.Instance.GoldAmount.val);
+		r.VideoButtonClicked();
+		Assert.Equal(before + 50, GoldManager.Instance.GoldAmount.val);
 	}
 }
