@@ -41,7 +41,11 @@ public class RoundTests
 		Assert.InRange(P.distanceTotale, 14.9f, 15.1f);
 		Assert.Equal(P.gameColors[1], Camera.main.backgroundColor);
 		Assert.Equal(new[] { "4", "" + (int)P.distanceTotale, "250" }, new[] { hud.timeLabel.text, hud.distanceLabel.text, hud.scoreLabel.text });
-		Host.Run(4.5f);
+		Hm.SetFeedBack("Nice!");
+		Assert.Equal("Nice!", hud.feedbackText.text);
+		Host.Run(1.1f);
+		Assert.False(hud.feedbackText.gameObject.activeSelf);
+		Host.Run(3.4f);
 		Assert.Equal(AllScreens.GoodJob, Hm.current);
 		Assert.True(P.isGameOver);
 		Assert.Equal("0", hud.timeLabel.text);

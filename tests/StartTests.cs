@@ -128,7 +128,7 @@ public class StartTests
 		Assert.Equal(new[] { 1, 1, 1 }, new[] { home.moreGameAch.val, home.facebookAch.val, home.shareAch.val });
 		Assert.Contains("PluginScript.showMoreGames", log);
 		Assert.Contains("PluginScript.showDrarevioFacebook", log);
-		Assert.Contains("PluginScript.share I'm playing Rail Shooter, join me! https://play.example.com", log);
+		Assert.Contains("PluginScript.share I'm playing Laser Arcade, join me! https://play.example.com", log);
 		Assert.Contains("OpenURL http://m.publisher.example/redir.aspx?quid=nl&os=Android", log);
 		home.GameServicesClicked();
 		Assert.True(Shown(GameServicesPopup.Instance));
@@ -213,7 +213,7 @@ public class StartTests
 
 		AskPopup ask = AskPopup.Instance;
 		Hm.ShowRatePopup();
-		Assert.Equal("Do you enjoy Rail Shooter? Please take a moment to rate it.", ask.askText.text);
+		Assert.Equal("Do you enjoy Laser Arcade? Please take a moment to rate it.", ask.askText.text);
 		Assert.Contains("PluginScript.rate", Log(ask.yesClicked));
 		Hm.ShowRatePopup();
 		ask.CheckBoxClicked();
