@@ -89,6 +89,7 @@ public class Player : MonoBehaviour {
 		statsRecorded = false;
 		SurchauffeBar.Instance.Reset();
 		SoundBank.Instance.StopMenu();
+		SoundBank.Instance.StartAllWhenEnterGame();
 		SoundManager.ins.SetGameMusicState(0, true);
 		SetGameColorState(1, false);
 		RefreshHud();

@@ -40,6 +40,7 @@ public class RoundTests
 		Assert.Equal(AllScreens.Ingame, Hm.current);
 		Assert.InRange(P.distanceTotale, 14.9f, 15.1f);
 		Assert.Equal(P.gameColors[1], Camera.main.backgroundColor);
+		Assert.True(SoundEventManager.I.findcfg(SoundBank.Instance.music_slowDrum1).isPlaying);
 		Assert.Equal(new[] { "4", "" + (int)P.distanceTotale, "250" }, new[] { hud.timeLabel.text, hud.distanceLabel.text, hud.scoreLabel.text });
 		Hm.SetFeedBack("Nice!");
 		Assert.Equal("Nice!", hud.feedbackText.text);
