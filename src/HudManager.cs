@@ -350,13 +350,11 @@ public class HudManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// While a transition runs, nothing is popped, so a popup closed then stays on the stack.
+	/// Pops the top popup whenever one is hidden, during a transition too.
 	/// </summary>
 	public void RemoveOnePopup ()
 	{
-		if (!Animating) {
-			activePopups.RemoveAt(activePopups.Count - 1);
-		}
+		activePopups.RemoveAt(activePopups.Count - 1);
 	}
 
 	/// <summary>

@@ -110,15 +110,18 @@ public class RoundTests
 		ValuesManager.Instance.GameDuration = 2f;
 		Go(MenuBarHud.Instance.PlayClicked);
 		P.Score = 5250;
-		Host.Run(2f);
+		Host.Run(1.45f);
 		Assert.Equal(AllScreens.GoodJob, Hm.current);
+		Assert.True(Hm.Animating);
 		MissionPopup pop = UnityEngine.Object.FindObjectsOfType<MissionPopup>().Single();
 		Assert.Equal(new[] { "Mission complete!", "Score 5000 points in total", "+ 100", "+ 200" },
 			new[] { pop.title.text, pop.message.text, pop.goldGain.text, pop.XpGain.text });
 		Assert.Equal("+ 152", GameOverHud.Instance.goldGainLabel.text);
 		Assert.Equal("+ 5450", GameOverHud.Instance.xpGainLabel.text);
 		Assert.Equal(0, GoldManager.Instance.GetGoldNumber());
-		Key();
+		pop.Hide();
+		Host.Frame();
+		Assert.False(Hm.HasActivePopups());
 		Assert.Equal(152, GoldManager.Instance.GetGoldNumber());
 		Assert.Equal(5450, RankManager.Instance.xp.val);
 		Assert.NotEqual((int)MissionType.GetXscore, P.missionType.val);
