@@ -130,8 +130,8 @@ public class Pan : MonoBehaviour {
 			switch (mode) {
 			case Transition.Disable:
 				// With dt -1, as SetReadyToShow passes, the target is switched off before the in
-				// starts; it is switched off again once the out passes 1.
-				bool end = (in_ && dt < 0) || (!in_ && dt > 1);
+				// starts; it is switched off again once the out reaches 1.
+				bool end = (in_ && dt < 0) || (!in_ && dt >= 1);
 				toDisable.SetActive(! end);
 				break;
 			case Transition.FadeOut:

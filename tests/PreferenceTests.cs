@@ -206,5 +206,17 @@ public class PreferenceTests
 		Assert.Equal(-ui.width, rect.offsetMin.x, 1);
 		ui.Hide(fader);
 		Assert.False(fader.gameObject.activeSelf);
+
+		// An out of 25 whole frames lands exactly on 1 and must end with its target off.
+		var disabler = MakePan(ui, Pan.Transition.Disable, linear);
+		var target = disabler.anim[0].toDisable = new GameObject("target");
+		ui.pans.Add(disabler);
+		Host.Run(0.6f);
+		ui.Show(disabler);
+		Host.Run(0.6f);
+		Assert.True(target.activeSelf);
+		ui.Hide(disabler);
+		Host.Run(0.6f);
+		Assert.False(target.activeSelf);
 	}
 }
