@@ -315,7 +315,7 @@ public class FacebookHud : Hud {
     void GetFriendsFail(string e) { }
 
     public void SubmitScore() {
-        FacebookPlugin.Instance.submitScore(8901, (SubmitScore.SubmitScoreSuccess)SubmitScoreSuccess, (FacebookAction.ErrorCallack)SubmitScoreFail);    
+        FacebookPlugin.Instance.submitScore(Player.Instance.bestScore.val, (SubmitScore.SubmitScoreSuccess)SubmitScoreSuccess, (FacebookAction.ErrorCallack)SubmitScoreFail);    
     }
 
     void SubmitScoreSuccess(string s){}

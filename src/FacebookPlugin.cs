@@ -180,12 +180,9 @@ public class FacebookPlugin : MonoBehaviour {
 		uaa.Execute();
     }
 
-	/// <summary>
-	/// Runs with no callbacks, so the result and any error are both discarded.
-	/// </summary>
-	public void getAllAppAchievements()
+	public void getAllAppAchievements(GetAllAchievements.GetAllAchievementsSuccess success = null, FacebookAction.ErrorCallack fail = null)
 	{
-		GetAllAchievements gaa = new GetAllAchievements(null, null);
+		GetAllAchievements gaa = new GetAllAchievements(success, fail);
 		gaa.Execute();
 	}
 

@@ -130,6 +130,7 @@ namespace Facebook
 			Answer(callback, new JsonObject { ["request"] = id, ["to"] = Array(ids) }.ToJsonString());
 		}
 
+		/// <summary>app/scores lists the user and the friends; an edge of the app or of a known node that holds nothing answers an empty list.</summary>
 		static JsonNode Get(string path)
 		{
 			JsonNode n;
@@ -140,7 +141,10 @@ namespace Facebook
 			}
 			if (path == "app/scores")
 				return new JsonObject { ["data"] = Scores() };
-			return Find(path);
+			int slash = path.LastIndexOf('/');
+			string owner = slash > 0 ? path.Substring(0, slash) : null;
+			bool edge = owner == "app" || (owner != null && Find(owner) is JsonObject o && o["data"] == null);
+			return Find(path) ?? (edge ? new JsonObject { ["data"] = new JsonArray() } : null);
 		}
 
 		/// <summary>Posting to an existing object (node or list item) merges the fields into it; any other path gets a new item appended to its list.</summary>
@@ -185,7 +189,7 @@ namespace Facebook
 		static JsonArray Scores()
 		{
 			JsonArray data = new JsonArray();
-			foreach (JsonNode u in new[] { file["me"] }.Concat(Items("users")))
+			foreach (JsonNode u in new[] { file["me"] }.Concat(Items("users").Where(x => Items("friends").Any(f => Str(f) == Str(x["id"])))))
 			{
 				JsonNode score = u["score"];
 				JsonNode posted;

@@ -5,12 +5,13 @@ using System.Linq;
 using SimpleJSON;
 using UnityEngine;
 using Xunit;
+using static TestScene;
 
 public class SocialTests
 {
 	static FacebookPlugin Fb { get { return FacebookPlugin.Instance; } }
 
-	/// <summary>Writes a graph of Ann (id 1) with six friends scoring 20..70, sets the env vars; extra is spliced into the top object.</summary>
+	/// <summary>Writes a graph of Ann (id 1) with six friends scoring 20..70 and Zoe (id 9, 333) who is no friend, sets the env vars; extra is spliced into the top object.</summary>
 	static void Graph(string extra = "")
 	{
 		string dir = Directory.CreateTempSubdirectory().FullName;
@@ -18,7 +19,7 @@ public class SocialTests
 		File.WriteAllBytes(pic, new byte[] { 1 });
 		string users = string.Join(",", Enumerable.Range(2, 6).Select(i => "{\"id\":\"" + i + "\",\"name\":\"F" + i + "\",\"score\":" + i * 10 + ",\"picture\":\"" + pic + "\"}"));
 		string json = "{" + extra + "\"me\":{\"id\":\"1\",\"name\":\"Ann\",\"location\":{\"name\":\"Lyon\"}},\"deeplink\":\"game://gift/7\","
-			+ "\"users\":[" + users + "],\"friends\":[\"2\",\"3\",\"4\",\"5\",\"6\",\"7\"],\"nodes\":{"
+			+ "\"users\":[" + users + ",{\"id\":\"9\",\"name\":\"Zoe\",\"score\":333}],\"friends\":[\"2\",\"3\",\"4\",\"5\",\"6\",\"7\"],\"nodes\":{"
 			+ "\"me/likes\":{\"data\":[{\"id\":\"p1\",\"name\":\"Rails\"}]},"
 			+ "\"me/apprequests\":{\"data\":[{\"id\":\"r1\",\"from\":{\"id\":\"2\"},\"data\":\"send:life\"},{\"id\":\"r2\",\"from\":{\"id\":\"3\"},\"data\":\"ask:bomb\"}]},"
 			+ "\"app/achievements\":{\"data\":[{\"id\":\"a1\",\"title\":\"First\"}]}}}";
@@ -94,7 +95,7 @@ public class SocialTests
 		send.Execute();
 		send.Execute();
 		Assert.Equal(new[] { "Cancelled", "NoPermission" }, errors);
-		Assert.Null(Get("me/photos"));
+		Assert.Equal("{\"data\":[]}", Get("me/photos"));
 	}
 
 	[Fact]
@@ -194,6 +195,11 @@ public class SocialTests
 		Fb.GetAskGifts((r, f, o) => asks = new[] { r.Single(), f.Single(), o.Single() });
 		Assert.Equal(new[] { "r1", "2", "life" }, gifts);
 		Assert.Equal(new[] { "r2", "3", "bomb" }, asks);
+
+		Fresh();
+		Fb.Login();
+		Fb.GetGifts((r, f, o) => gifts = r, e => gifts = null);
+		Assert.Empty(gifts);
 	}
 
 	[Fact]
@@ -204,8 +210,7 @@ public class SocialTests
 		Fb.unlockAchievement("http://ach/1", s => unlocked = s);
 		Assert.NotNull(unlocked);
 		Assert.Contains("http://ach/1", Get("me/achievements"));
-		Fb.getAllAppAchievements();
-		new GetAllAchievements(s => all = s, null).Execute();
+		Fb.getAllAppAchievements(s => all = s);
 		Assert.Contains("First", all);
 		Fb.updateAchievementActionProperty("a1", "title", "Ace", s => updated = s);
 		Assert.NotNull(updated);
@@ -261,6 +266,14 @@ public class SocialTests
 		Assert.Equal("F5", hud.ff1.FriendNameLbl.text);
 		hud.TopClicked();
 		Assert.Equal("F6", hud.ff1.FriendNameLbl.text);
+
+		Player.Instance.tutoDone.val = true;
+		ValuesManager.Instance.GameDuration = 1f;
+		MenuBarHud.Instance.PlayClicked();
+		Player.Instance.Score = 250;
+		Host.Run(3f);
+		hud.SubmitScore();
+		Assert.Contains("\"250\"", Get("me/scores"));
 
 		FacebookPlugin.Instance.Logout();
 		HudManager.Instance.Show(AllScreens.Home);
