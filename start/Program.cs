@@ -4,7 +4,9 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Linq.Expressions;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -51,7 +53,8 @@ public static class Program
 		output.WriteLine("ready, screen " + HudManager.Instance.current);
 		string line;
 		while ((line = input.ReadLine()) != null) {
-			string[] a = line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+			// Words, or "quoted text" holding spaces.
+			string[] a = Regex.Matches(line, "\"([^\"]*)\"|\\S+").Select(x => x.Groups[1].Success ? x.Groups[1].Value : x.Value).ToArray();
 			if (a.Length == 0 || a[0].StartsWith("#")) {
 				continue;
 			}
@@ -72,7 +75,7 @@ public static class Program
 	{
 		switch (a[0]) {
 		case "click":
-			return Click(a[1], a.Length > 2 ? a[2] : null);
+			return Click(a[1], a.Skip(2).ToArray());
 		case "key":
 			Host.KeyDown((KeyCode)Enum.Parse(typeof(KeyCode), a[1], true));
 			Host.Frame();
@@ -121,24 +124,55 @@ public static class Program
 		return found.LastOrDefault(c => c.GetComponent<Canvas>() != null && c.GetComponent<Canvas>().enabled) ?? found.LastOrDefault();
 	}
 
-	static string Click(string what, string arg)
+	/// <summary>
+	/// The given arguments fill the method's other parameters in order (of overloads, one with an
+	/// array parameter where that argument holds commas); each delegate parameter gets a callback
+	/// printing its arguments. The press is also a tap on the screen, seen in the same frame.
+	/// </summary>
+	static string Click(string what, string[] given)
 	{
 		int dot = what.LastIndexOf('.');
 		Type type;
 		object target = Target(what.Substring(0, dot), out type);
 		string name = what.Substring(dot + 1);
-		int n = arg == null ? 0 : 1;
-		MethodInfo m = type.GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static).FirstOrDefault(x => x.Name == name
-			&& x.GetParameters().Length >= n && x.GetParameters().Count(p => !p.IsOptional) <= n);
+		int n = given.Length;
+		MethodInfo m = type.GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static).Where(x => x.Name == name
+			&& Typed(x).Length >= n && Typed(x).Count(p => !p.IsOptional) <= n)
+			.OrderBy(x => Typed(x).Take(n).Where((p, i) => p.ParameterType.IsArray != given[i].Contains(',')).Count()).FirstOrDefault();
 		if (m == null) {
 			throw new Exception(type.Name + " has no public method " + name + " taking " + n + " argument(s)");
 		}
 		if (!m.IsStatic && target == null) {
 			throw new Exception("no " + type.Name + " in the scene");
 		}
-		object[] args = m.GetParameters().Select((p, i) => i < n ? To(arg, p.ParameterType) : p.DefaultValue).ToArray();
+		int k = 0;
+		object[] args = m.GetParameters().Select(p => typeof(Delegate).IsAssignableFrom(p.ParameterType) ? Callback(what + " " + p.Name, p.ParameterType)
+			: k < n ? To(given[k++], p.ParameterType) : p.DefaultValue).ToArray();
+		Host.Tap(Screen.width / 2f, Screen.height / 2f);
 		object r = m.Invoke(m.IsStatic ? null : target, args);
+		Host.Frame();
 		return what + (m.ReturnType == typeof(void) ? ": ok" : ": " + Show(r));
+	}
+
+	static ParameterInfo[] Typed(MethodInfo m)
+	{
+		return m.GetParameters().Where(p => !typeof(Delegate).IsAssignableFrom(p.ParameterType)).ToArray();
+	}
+
+	/// <summary>
+	/// A delegate of that type printing one line: the name, then its arguments.
+	/// </summary>
+	static Delegate Callback(string name, Type t)
+	{
+		ParameterExpression[] ps = t.GetMethod("Invoke").GetParameters().Select(p => Expression.Parameter(p.ParameterType, p.Name)).ToArray();
+		Expression print = Expression.Call(typeof(Program).GetMethod("Print", Members), Expression.Constant(name),
+			Expression.NewArrayInit(typeof(object), ps.Select(p => Expression.Convert(p, typeof(object)))));
+		return Expression.Lambda(t, print, ps).Compile();
+	}
+
+	static void Print(string name, object[] args)
+	{
+		Console.WriteLine(name + ": " + string.Join(", ", args.Select(Show)));
 	}
 
 	/// <summary>
@@ -173,6 +207,8 @@ public static class Program
 	static object To(string s, Type t)
 	{
 		if (t == typeof(string)) return s;
+		if (t == typeof(string[])) return s.Split(',');
+		if (t == typeof(Dictionary<string, string>)) return s.Split(',').Select(x => x.Split('=', 2)).ToDictionary(x => x[0], x => x[1]);
 		if (t.IsEnum) return Enum.Parse(t, s, true);
 		return Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
 	}

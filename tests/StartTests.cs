@@ -20,7 +20,8 @@ public class StartTests
 	public void CommandLoopPlaysARoundFromTheStart()
 	{
 		NewData();
-		string script = "click HomeHud.PlayClicked\nwait 1\nclick MenuBarHud.PlayClicked\nwait 1\nclick TutoPopup.HideTuto\nwait 5\n"
+		string script = "click FacebookPlugin.Login\nclick FacebookPlugin.AppRequest Hi \"Come play\" 2,3\n"
+			+ "click HomeHud.PlayClicked\nwait 1\nclick MenuBarHud.PlayClicked\nwait 1\nclick TutoPopup.HideTuto\nwait 5\ntap 600 300\nget SurchauffeBar.CurrentState\n"
 			+ "click GameHud.PauseClicked\nwait 1\nscreen\nclick PauseHud.ResumeClicked\nset Player.Score 250\nwait 60\nscreen\n"
 			+ "click GameOverHud.GoHome\nwait 1\nget HudManager.current\nget GoldManager.GoldAmount.val\nclick Nothing.Here\nfly away\n";
 		StringWriter output = new StringWriter();
@@ -30,6 +31,8 @@ public class StartTests
 		});
 		string o = output.ToString();
 		Assert.Contains("ready, screen Home", o);
+		Assert.Contains("FacebookPlugin.AppRequest success: {\"request\":\"10001\",\"to\":[\"2\",\"3\"]}", o);
+		Assert.Contains("SurchauffeBar.CurrentState = 1", o);
 		Assert.Contains("screen Pause", o);
 		Assert.Contains("screen GoodJob", o);
 		Assert.Contains("GameOverHud.scoreLabel: Score: 250", o);
