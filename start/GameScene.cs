@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.Events;
@@ -99,6 +100,11 @@ public static class GameScene
 		foreach (Component c in made) {
 			Fill(c, c.gameObject);
 		}
+		// Each in-game HUD's opacity setting fades its own labels and images.
+		game.ChangeMyOpacity = Own<Image>(game);
+		game.ChangeMyOpacityLabels = Own<Text>(game);
+		pro.ChangeMyOpacity = Own<Image>(pro);
+		pro.ChangeMyOpacityLabels = Own<Text>(pro);
 
 		foreach (Slider s in new[] { pause.SoundSlider, pause.OpacitySlider, settings.SoundSlider, settings.OpacitySlider }) {
 			s.value = 1f;
@@ -171,6 +177,11 @@ public static class GameScene
 			bars[i] = Child<Image>(hud.gameObject, "bar" + i);
 		}
 		return bars;
+	}
+
+	static List<T> Own<T>(Component hud)
+	{
+		return hud.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance).Where(f => f.FieldType == typeof(T)).Select(f => (T)f.GetValue(hud)).ToList();
 	}
 
 	/// <summary>

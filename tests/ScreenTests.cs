@@ -29,8 +29,8 @@ public class ScreenTests
 		s.SoundSlider.value = 0.3f;
 		s.OpacitySlider.value = 0.4f;
 		Assert.Equal(0.3f, SoundManager.ins.MaxSoundLevel);
-		Assert.Equal(0.4f, GameHud.Instance.ChangeMyOpacity[0].color.a);
-		Assert.Equal(0.4f, GameProHud.Instance.ChangeMyOpacityLabels[0].color.a);
+		Assert.Equal(0.4f, GameHud.Instance.timeLabel.color.a);
+		Assert.Equal(0.4f, GameProHud.Instance.comboBg.color.a);
 		Assert.Equal(new[] { 0.3f, 0.4f }, new[] { pause.SoundSlider.value, pause.OpacitySlider.value });
 		s.HudProYesClicked();
 		Assert.True(Hm.useProHud.val);
