@@ -105,6 +105,8 @@ public class GameOverHud : Hud {
 
         Player.Instance.EndGame();
         SoundManager.ins.SetGameMusicState(-1, true);
+        SoundBank.Instance.StopGame();
+        SoundBank.Instance.PlayMenu();
         Player.Instance.SetGameColorState(0,true);
 
         for (int i = 0; i < animated.Count; i++) {

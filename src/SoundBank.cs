@@ -341,7 +341,7 @@ public class SoundBank : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-	
+		PlayMenu();
 	}
 	
 	// Update is called once per frame

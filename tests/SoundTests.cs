@@ -65,6 +65,24 @@ public class SoundTests
 	}
 
 	[Fact]
+	public void RoundEndStopsTheRoundLoopsAndMenuMusicReturns()
+	{
+		TestScene.Fresh();
+		var b = SoundBank.Instance;
+		Assert.True(On(b.menu_music));
+		Player.Instance.tutoDone.val = true;
+		ValuesManager.Instance.GameDuration = 5f;
+		MenuBarHud.Instance.PlayClicked();
+		Host.Run(1f);
+		Assert.False(On(b.menu_music));
+		Assert.True(On(b.music_slowBass1));
+		Host.Run(5f);
+		Assert.Equal(AllScreens.GoodJob, HudManager.Instance.current);
+		Assert.False(On(b.music_slowDrum1) || On(b.music_slowBass1));
+		Assert.True(On(b.menu_music));
+	}
+
+	[Fact]
 	public void PluginButtonStaysLockedUntilTheClickSoundEnds()
 	{
 		TestScene.Fresh();
