@@ -124,6 +124,7 @@ public class PauseHud : Hud {
 	public void SoundSliderChanged()
 	{
 		SoundManager.ins.UpdateVolumeMax(SoundSlider.value);
+		SettingsHud.Instance.SoundSlider.value = SoundSlider.value;
 	}
 
 	public void OpacitySliderChanged()

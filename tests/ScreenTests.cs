@@ -41,6 +41,8 @@ public class ScreenTests
 		Relaunch();
 		s = SettingsHud.Instance;
 		Assert.Equal(new[] { 0.3f, 0.4f }, new[] { s.SoundSlider.value, s.OpacitySlider.value });
+		PauseHud.Instance.SoundSlider.value = 0.6f;
+		Assert.Equal(0.6f, s.SoundSlider.value);
 		Assert.Equal(new[] { s.Selected, s.Unselected }, new[] { s.proHudYesImg.color, s.proHudNoImg.color });
 		s.HudProNoClicked();
 		Assert.False(Hm.useProHud.val);
