@@ -15,13 +15,12 @@ public class SoundEventManager : MonoBehaviour {
 	public class Cfg {
 		public AudioSource source;
 		public float level = 1;
-		public IEnumerator fading;
 
 		public bool isPlaying { get { return source.isPlaying; } }
 
 		public void volume(float v) {
 			level = v;
-			source.volume = v;
+			source.volume = v * SoundManager.ins.MaxSoundLevel;
 		}
 	}
 
@@ -47,6 +46,7 @@ public class SoundEventManager : MonoBehaviour {
 		}
 		s.clip = clip.clip;
 		s.loop = false;
+		s.volume = SoundManager.ins.MaxSoundLevel;
 		s.Play();
 		if (done != null)
 			StartCoroutine(after(clip.clip.length, done));
@@ -58,44 +58,31 @@ public class SoundEventManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// A loop already playing goes on; a stopped one restarts at its cfg's volume.
+	/// A loop already playing goes on; a stopped one restarts at its cfg's level under the ceiling.
 	/// </summary>
 	public void PlayLoop(RefAudioClip clip) {
 		Cfg c = findcfg(clip);
-		if (c.fading != null) {
-			StopCoroutine(c.fading);
-			c.fading = null;
-			c.source.Stop();
-		}
 		if (c.isPlaying)
 			return;
-		c.source.volume = c.level;
+		c.source.volume = c.level * SoundManager.ins.MaxSoundLevel;
 		c.source.Play();
 	}
 
 	/// <summary>
-	/// fade is in seconds; zero or less stops at once.
+	/// Stops at once; fade is not used.
 	/// </summary>
 	public void StopLoop(RefAudioClip clip, float fade) {
-		Cfg c = findcfg(clip);
-		if (fade <= 0 || !c.isPlaying) {
-			c.source.Stop();
-			return;
-		}
-		if (c.fading == null) {
-			c.fading = fadeOut(c, fade);
-			StartCoroutine(c.fading);
-		}
+		findcfg(clip).source.Stop();
 	}
 
-	IEnumerator fadeOut(Cfg c, float fade) {
-		float from = c.source.volume;
-		for (float t = 0; t < fade; t += Time.deltaTime) {
-			c.source.volume = from * (1 - t / fade);
-			yield return null;
-		}
-		c.source.Stop();
-		c.fading = null;
+	/// <summary>
+	/// SoundManager's new ceiling: loops play at their level under it, one-shots at it.
+	/// </summary>
+	public void SetMaxVolume(float max) {
+		foreach (Cfg c in cfgs.Values)
+			c.source.volume = c.level * max;
+		foreach (AudioSource s in shots)
+			s.volume = max;
 	}
 
 	public Cfg findcfg(RefAudioClip clip) {

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Owns the AudioPlayerEx pool and its volume ceiling, the round's Musics layers and the menu
-/// clips.
+/// Owns the AudioPlayerEx pool and the volume ceiling it shares with SoundEventManager, the round's
+/// Musics layers and the menu clips.
 /// </summary>
 public class SoundManager : MonoBehaviour {
 
@@ -57,6 +57,7 @@ public class SoundManager : MonoBehaviour {
 		level = v;
 		PlayerPrefs.SetFloat("MaxSoundLevel", v);
 		AudioPlayerEx.SetMaxVolumeTest(MaxSoundLevel, old);
+		SoundEventManager.I.SetMaxVolume(MaxSoundLevel);
 	}
 
 	public void DropVolumeForPause() {
@@ -73,6 +74,7 @@ public class SoundManager : MonoBehaviour {
 		float old = MaxSoundLevel;
 		dropped = d;
 		AudioPlayerEx.SetMaxVolumeTest(MaxSoundLevel, old);
+		SoundEventManager.I.SetMaxVolume(MaxSoundLevel);
 	}
 
 	/// <summary>

@@ -105,17 +105,25 @@ public class SoundTests
 		music.Play(1);
 		AudioPlayerEx.playSound(new Music("ceiling_fx"));
 		var fx = go.GetComponents<AudioSource>().Single(s => s.isPlaying && s != music.ac);
+		var loop = new RefAudioClip { clip = AudioClip.Create("loop", 44100, 1, 44100, false) };
 		sm.UpdateVolumeMax(0.5f);
+		SoundEventManager.I.PlayLoop(loop);
 		Assert.Equal(0.5f, music.ac.volume);
 		Assert.Equal(0.5f, fx.volume);
+		Assert.Equal(0.5f, Vol(loop));
 		sm.UpdateVolumeMax(0.8f);
 		Assert.Equal(0.8f, music.ac.volume);
 		Assert.Equal(0.5f, fx.volume);
 		Assert.Equal(0.8f, PlayerPrefs.GetFloat("MaxSoundLevel"));
 		sm.DropVolumeForPause();
 		Assert.Equal(0.8f * sm.pauseDrop, music.ac.volume, 3);
+		Assert.Equal(0.8f * sm.pauseDrop, Vol(loop), 3);
+		SoundEventManager.I.Play(new RefAudioClip { clip = loop.clip });
+		var shot = go.GetComponents<AudioSource>().Last();
+		Assert.Equal(0.8f * sm.pauseDrop, shot.volume, 3);
 		sm.UnDropVolumeAfterPause();
 		Assert.Equal(0.8f, music.ac.volume, 3);
+		Assert.Equal(0.8f, shot.volume, 3);
 	}
 
 	[Fact]
