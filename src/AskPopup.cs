@@ -19,7 +19,7 @@ public class AskPopup : MessagePopup {
 	void Awake()
 	{
 		if (_instance != null && _instance != this) {
-			Destroy (_instance);
+			Destroy (this);
 			Destroy (this.gameObject);
 			return;
 		} else {

@@ -16,7 +16,7 @@ public class ContinueHud : Hud {
 	void Awake()
 	{
 		if (_instance != null && _instance != this) {
-			Destroy (_instance);
+			Destroy (this);
 			Destroy (this.gameObject);
 			return;
 		} else {

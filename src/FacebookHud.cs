@@ -37,6 +37,10 @@ public class FacebookHud : Hud {
     /// through indexSelected+3.
     /// </summary>
     private int indexSelected;
+    /// <summary>
+    /// Set once a score result has come since login, so an empty list then means no friend plays.
+    /// </summary>
+    private bool friendsFetched;
 
     public static FacebookHud Instance
     {
@@ -48,11 +52,11 @@ public class FacebookHud : Hud {
 	
     void Awake()
     {
-        // Keeps one live instance. A second copy destroys the component held in _instance and then
-        // its own GameObject, so _instance still points at the destroyed component afterwards.
+        // Keeps one live instance. A second copy destroys its own component and GameObject, so
+        // _instance stays the first one.
         if (_instance != null && _instance != this)
         {
-            Destroy(_instance);
+            Destroy(this);
             Destroy(this.gameObject);
             return;
         }
@@ -99,6 +103,8 @@ public class FacebookHud : Hud {
             PluginScript.Instance.track("menu/Facebook/NotLogged");
         }
 		myCanvas.enabled = true;
+		// A hide still pending would switch the canvas off again.
+		CancelInvoke("hideAfterAnim");
         // Runs before the move-in loop because the loop checks activeSelf, so it must see the
         // login-dependent visibility.
         UpdateActivatedItems();
@@ -113,7 +119,8 @@ public class FacebookHud : Hud {
     }
     /// <summary>
     /// Syncs the visible rows with the login state and with allFriends.Count: with n friends the
-    /// first min(n, 4) rows are shown. An empty list while logged in starts a fetch.
+    /// first min(n, 4) rows are shown. An empty list while logged in starts a fetch, unless a
+    /// result has already come since login.
     /// </summary>
     void UpdateActivatedItems() {
         if (FacebookPlugin.Instance.isConnected)
@@ -125,7 +132,8 @@ public class FacebookHud : Hud {
             {
                 // Invoke with a method name needs an exact string match, so renaming
                 // GetFriendListWithScore silently breaks this call.
-                Invoke("GetFriendListWithScore",0.01f);
+                if (!friendsFetched)
+                    Invoke("GetFriendListWithScore",0.01f);
                 ff1.gameObject.SetActive(false);
                 ff2.gameObject.SetActive(false);
                 ff3.gameObject.SetActive(false);
@@ -173,6 +181,7 @@ public class FacebookHud : Hud {
                 }
                 allFriends = new List<FacebookFriend>();
             }
+            friendsFetched = false;
             ff1.gameObject.SetActive(false);
             ff2.gameObject.SetActive(false);
             ff3.gameObject.SetActive(false);
@@ -202,9 +211,14 @@ public class FacebookHud : Hud {
 
     /// <summary>
     /// The three arrays are indexed in parallel and must have at least ids.Length entries each.
-    /// Every call appends to allFriends, so a second success adds duplicate rows.
+    /// Each call replaces the rows of the one before.
     /// </summary>
     void FriendListAndScoreSuccess(string[] ids, string[] names, int[] scores) {
+        for (int i = 0; i < allFriends.Count; i++)
+        {
+            Destroy(allFriends[i].gameObject);
+        }
+        allFriends.Clear();
         for (int i = 0; i < ids.Length; i++)
         {
             FacebookFriend ff = Instantiate(friendPrefab);
@@ -292,8 +306,9 @@ public class FacebookHud : Hud {
             ff3.gameObject.SetActive(true);
             ff4.gameObject.SetActive(true);
         }
-        // Re-applies the login-dependent visibility. allFriends is now non-empty whenever friends
-        // came back, so this does not start another fetch.
+        // Re-applies the login-dependent visibility. friendsFetched is set, so an empty result does
+        // not start another fetch.
+        friendsFetched = true;
         UpdateActivatedItems();
         // Results always open on the first page.
         indexSelected = 0;

@@ -39,7 +39,7 @@ public class GameHud : Hud
 	{
 		if (_instance != null && _instance != this)
 		{
-			Destroy(_instance);
+			Destroy(this);
 			Destroy(this.gameObject);
 			return;
 		}

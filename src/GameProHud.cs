@@ -38,7 +38,7 @@ public class GameProHud : Hud
 	{
 		if (_instance != null && _instance != this)
 		{
-			Destroy(_instance);
+			Destroy(this);
 			Destroy(this.gameObject);
 			return;
 		}

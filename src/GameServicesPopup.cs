@@ -22,7 +22,7 @@ public class GameServicesPopup : MessagePopup {
 	void Awake()
 	{
 		if (_instance != null && _instance != this) {
-			Destroy (_instance);
+			Destroy (this);
 			Destroy (this.gameObject);
 			return;
 		} else {

@@ -71,9 +71,9 @@ public class GetPicture : FacebookAction
 			if(fail != null) fail(_ID);
 		}
 		else{
-			// Add throws if two requests for the same uncached id both complete, since each
-			// checked the cache before either stored.
-			pictures.Add(_ID, new Pict(_url, www.texture));
+			// Two requests for the same uncached id may both complete, since each checked the
+			// cache before either stored; the later one overwrites.
+			pictures[_ID] = new Pict(_url, www.texture);
 			
 			if(_success != null) _success(_ID, _url, www.texture);
 		}

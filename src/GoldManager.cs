@@ -120,7 +120,7 @@ public class GoldManager : MonoBehaviour
 	int cpt = 0;
 	void Update ()
 	{
-		if (Input.GetKeyDown(KeyCode.P)) {
+		if (Application.isEditor && Input.GetKeyDown(KeyCode.P)) {
 			GiveGoldWithAnim(50);
 		}
 

@@ -27,7 +27,7 @@ public class HomeHud : Hud {
 	void Awake()
 	{
 		if (_instance != null && _instance != this) {
-			Destroy (_instance);
+			Destroy (this);
 			Destroy (this.gameObject);
 			return;
 		} else {

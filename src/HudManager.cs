@@ -64,10 +64,9 @@ public class HudManager : MonoBehaviour {
 
 	void Awake ()
 	{
-		// Unlike the other managers, a duplicate destroys the existing instance's component as
-		// well as its own GameObject.
+		// A duplicate destroys its own component and GameObject; the first instance stays.
 		if (HudManager._instance != null && HudManager._instance != this) {
-			Destroy(HudManager._instance);
+			Destroy(this);
 			Destroy(this.gameObject);
 			return;
 		}

@@ -35,7 +35,7 @@ public class MenuBarHud : Hud {
 	void Awake()
 	{
 		if (_instance != null && _instance != this) {
-			Destroy (_instance);
+			Destroy (this);
 			Destroy (this.gameObject);
 			return;
 		} else {
@@ -79,6 +79,8 @@ public class MenuBarHud : Hud {
 	public override void Show()
 	{
 		myCanvas.enabled = true;
+		// A hide still pending would switch the canvas off again.
+		CancelInvoke("hideAfterAnim");
 		// Tab colours update on every Show, even when the bar is already on screen.
 		QgImg.color = (HudManager.Instance.current == AllScreens.Qg ? SelectedColor : UnSelectedColor);
 		ShopImg.color= (HudManager.Instance.current == AllScreens.Shop ? SelectedColor : UnSelectedColor);
@@ -113,8 +115,8 @@ public class MenuBarHud : Hud {
 	}
 
 	/// <summary>
-	/// Sums glyph widths in statFont at the label's font size; characters missing from the font add
-	/// their default info width.
+	/// Sums glyph advances in statFont at the label's font size, so spaces count; characters missing
+	/// from the font add their default info advance.
 	/// </summary>
 	private void getTotalStatW()
 	{
@@ -124,7 +126,7 @@ public class MenuBarHud : Hud {
 		{
 			CharacterInfo info;
 			statFont.GetCharacterInfo(str[i], out info, statLine.fontSize);
-			totalWidth += (float)info.glyphWidth;
+			totalWidth += (float)info.advance;
 		}
 		statW = totalWidth;
 	}

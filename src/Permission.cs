@@ -98,14 +98,16 @@ public class Permission
     }
 
     /// <summary>
-    /// On error the action is never failed and isAskingPermission stays true, so this instance
-    /// cannot ask again.
+    /// On error the action is failed and this instance may ask again.
     /// </summary>
     void askPermissionCallback(FBResult result)
     {
         if(result.Error != null)
         {
             Debug.LogError("askPermissionCallback error : " + result.Error);
+            isAskingPermission = false;
+            if (action != null && action.fail != null)
+                action.fail(result.Error);
         }
         else
         {
@@ -117,6 +119,7 @@ public class Permission
     {
         if (result.Error != null)
         {
+            isAskingPermission = false;
             if (action != null && action.fail != null)
                 action.fail(result.Error);
         }

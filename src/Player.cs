@@ -67,7 +67,7 @@ public class Player : MonoBehaviour {
 	void Awake ()
 	{
 		if (_instance != null && _instance != this) {
-			Destroy(_instance);
+			Destroy(this);
 			Destroy(this.gameObject);
 			return;
 		}

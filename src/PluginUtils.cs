@@ -61,9 +61,8 @@ public class PluginUtils : MonoBehaviour
 			if (PluginScript.Instance) {
 				PluginScript.Instance.track("Facebook");
 				PluginScript.Instance.submitAchievement(facebookAchievment);
+				PluginScript.Instance.showMagmaFacebook();
 			}
-			// This call is outside the null check above it, so it runs even when that check fails.
-			PluginScript.Instance.showMagmaFacebook();
 			locked = false;
 		});
 	}

@@ -15,7 +15,7 @@ public class RankManager : MonoBehaviour {
 	void Awake ()
 	{
 		if (_instance != null && _instance != this) {
-			Destroy(_instance);
+			Destroy(this);
 			Destroy(this.gameObject);
 			return;
 		}

@@ -26,10 +26,10 @@ public class SurchauffeBar : MonoBehaviour {
 
 	void Awake ()
 	{
-		// A second instance is destroyed along with the stored one.
+		// A second instance destroys itself; the stored one stays.
 		if (_instance != null && _instance != this)
 		{
-			Destroy(_instance);
+			Destroy(this);
 			Destroy(gameObject);
 		}
 		else 
@@ -179,6 +179,8 @@ public class SurchauffeBar : MonoBehaviour {
 		CurrentState = 0;
 		UpdateVisuel();
 		
+		// An UnPause during the lock has already restarted cooling.
+		CancelInvoke ("Decrease");
 		InvokeRepeating ("Decrease",DecreaseRate,DecreaseRate);
 
 		CancelInvoke("FilterAnim");

@@ -31,7 +31,7 @@ public class ValuesManager : MonoBehaviour {
 	void Awake ()
 	{
 		if (_instance != null && _instance != this) {
-			Destroy(_instance);
+			Destroy(this);
 			Destroy(this.gameObject);
 			return;
 		}

@@ -73,6 +73,9 @@ public class SocialTests
 		Fb.Login(s => ok = "wrong", e => err = e);
 		Assert.NotNull(err);
 		Assert.False(Fb.isConnected);
+		err = null;
+		Fb.submitScore(5, s => ok = "wrong", e => err = e);
+		Assert.Equal("Network unavailable", err);
 	}
 
 	[Fact]
@@ -253,6 +256,12 @@ public class SocialTests
 		hud.LoginClicked();
 		Host.Run(0.5f);
 		Assert.Equal(6, hud.allFriends.Count);
+		hud.Hide();
+		hud.Show();
+		hud.GetFriendListWithScore();
+		Host.Run(1f);
+		Assert.True(Shown(hud));
+		Assert.Equal(6, hud.allFriends.Count);
 		Assert.All(hud.ActiveIfLoggedOut, g => Assert.False(g.activeSelf));
 		Assert.True(hud.ff4.gameObject.activeSelf);
 		Assert.Equal("F7", hud.ff1.FriendNameLbl.text);
@@ -283,5 +292,15 @@ public class SocialTests
 		Assert.Empty(hud.allFriends);
 		Assert.False(hud.ff1.gameObject.activeSelf);
 		Assert.All(hud.ActiveIfLoggedOut, g => Assert.True(g.activeSelf));
+
+		// Nobody scores yet: the empty answer is asked for once, not again and again.
+		File.WriteAllText(Environment.GetEnvironmentVariable("SOCIAL_GRAPH_FILE"), "{\"me\":{\"id\":\"1\",\"name\":\"Ann\"}}");
+		GameScene.Build();
+		Host.Run(1f);
+		hud = FacebookHud.Instance;
+		hud.LoginClicked();
+		string log = Log(() => { HudManager.Instance.Show(AllScreens.Facebook); Host.Run(2f); });
+		Assert.Single(log.Split('\n'), l => l == "FB.API GET app/scores");
+		Assert.All(hud.ActiveIfLoggedOut, g => Assert.False(g.activeSelf));
 	}
 }

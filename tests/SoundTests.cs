@@ -142,5 +142,13 @@ public class SoundTests
 		Host.Run(0.1f);
 		Assert.Equal(0f, Musics.music_highdrum1.ac.volume);
 		Assert.True(Musics.music_highdrum1.ac.isPlaying);
+
+		// With music off no source comes back, and a fade leaves the layer alone.
+		AudioPlayerEx.MusicEnabled = false;
+		Music off = new Music("off_music");
+		off.Play(1);
+		off.StartMute(1);
+		off.FixedUpdate();
+		Assert.Null(off.ac);
 	}
 }

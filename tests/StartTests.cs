@@ -60,6 +60,19 @@ public class StartTests
 		Relaunch();
 		Assert.Equal(10, HomeHud.Instance.nbLaunch.val);
 		Assert.True(Shown(AskPopup.Instance));
+
+		// A second copy of a screen, popup or manager that wakes (the scene loaded again) goes; the first stays.
+		foreach (Type t in new[] { typeof(HudManager), typeof(HomeHud), typeof(QGHud), typeof(MenuBarHud), typeof(FacebookHud), typeof(SettingsHud),
+			typeof(GameHud), typeof(GameProHud), typeof(PauseHud), typeof(GameOverHud), typeof(ContinueHud), typeof(Statpopup), typeof(TutoPopup),
+			typeof(AskPopup), typeof(GameServicesPopup), typeof(SurchauffeBar), typeof(Player), typeof(ValuesManager), typeof(RankManager) }) {
+			Component first = (Component)t.GetProperty("Instance").GetValue(null);
+			GameObject copy = new GameObject("copy");
+			copy.AddComponent(t);
+			copy.SetActive(false);
+			Host.Frame();
+			Assert.Same(first, t.GetProperty("Instance").GetValue(null));
+			Assert.True(first != null, t.Name);
+		}
 	}
 
 	[Fact]
@@ -178,6 +191,10 @@ public class StartTests
 		Assert.Equal(bar.SelectedColor, bar.FbImg.color);
 		Go(bar.QGClicked);
 		Assert.Equal(AllScreens.Qg, Hm.current);
+		bar.Hide();
+		bar.Show();
+		Host.Run(1f);
+		Assert.True(Shown(bar));
 		Go(bar.backClicked);
 		Assert.Equal(AllScreens.Home, Hm.current);
 		Assert.False(Shown(bar));

@@ -76,7 +76,8 @@ public class AudioPlayerEx
 	
 	public static bool isThisSoundPlaying(AudioClipEx clip)
 	{
-		if (!soundEnabled) return false;
+		// Music clips count while music is enabled, even with effects disabled.
+		if (!soundEnabled && !musicEnabled) return false;
 		foreach(AudioSource audio in listAudio)
 		{
 			// This matches by clip name, so any source playing a clip with that name counts.
@@ -97,6 +98,8 @@ public class AudioPlayerEx
 		{
 			if(audio != null && !audio.isPlaying)
 			{
+				// The slot may have carried music; an effect is never raised with the ceiling.
+				listPlaying[System.Array.IndexOf(listAudio, audio)]=false;
 				audio.clip = clip.clip;
 				audio.loop = loop;
 				audio.volume = volume;
@@ -236,7 +239,7 @@ public class AudioPlayerEx
 		{
 			if(fade == 0) 
 			{
-				listAudio[0].volume = 1.0f;
+				listAudio[0].volume = Mathf.Min(1.0f, SoundManager.ins.MaxSoundLevel);
 				listAudio[0].Play();
 			}
 			else

@@ -32,8 +32,9 @@ public class Music : AudioClipEx
 		if(volume == 0) {
 			muted=true;
 		}
-		playing=true;
 		ac = AudioPlayerEx.playMusic(this, 0, volume);
+		// No source comes back while music is disabled; fades then leave ac alone.
+		playing = ac != null;
 	}
 	
 	public override void Stop ()

@@ -122,6 +122,8 @@ namespace UnityEngine
 	{
 		public static bool isPlaying { get { return true; } }
 
+		public static bool isEditor { get { return false; } }
+
 		/// <summary>The folder named by GAME_DATA_DIR, else one under the user's home.</summary>
 		public static string persistentDataPath
 		{

@@ -30,16 +30,18 @@ namespace UnityEngine
 	public struct CharacterInfo
 	{
 		public int glyphWidth;
+		public int advance;
 	}
 
 	public class Font : Object
 	{
 		public Font(string name = "Font") { this.name = name; }
 
-		/// <summary>Every glyph is six tenths of the size wide.</summary>
+		/// <summary>Every character advances six tenths of the size; a space draws no glyph.</summary>
 		public bool GetCharacterInfo(char ch, out CharacterInfo info, int size)
 		{
-			info = new CharacterInfo { glyphWidth = (int)(size * 0.6f) };
+			int w = (int)(size * 0.6f);
+			info = new CharacterInfo { glyphWidth = char.IsWhiteSpace(ch) ? 0 : w, advance = w };
 			return true;
 		}
 	}
