@@ -26,7 +26,7 @@ public class ContinueHud : Hud {
 
 	void Start ()
 	{
-		myCanvas = (Canvas)GetComponent<Canvas>();
+		myCanvas = GetComponent<Canvas>();
 		for(int i = 0 ; i < animated.Count; ++i)
 		{
 			animated[i].m_MoveIn.Time = ValuesManager.Instance.TransitionDuration;

@@ -191,7 +191,7 @@ public class FacebookHud : Hud {
     public void LoginClicked() {
         PluginScript.Instance.track("menu/Facebook/Loggin/Try");
 
-        FacebookPlugin.Instance.Login((Login.LoginSuccess)LoginSuccess, (FacebookAction.ErrorCallack)LoginFail);
+        FacebookPlugin.Instance.Login(LoginSuccess, LoginFail);
     }
 
     void LoginSuccess(string s){
@@ -206,7 +206,7 @@ public class FacebookHud : Hud {
 
     public void GetFriendListWithScore()
     {
-        FacebookPlugin.Instance.getAllAppScore((GetAllAppScore.GetAllAppScoreSuccess)FriendListAndScoreSuccess, (FacebookAction.ErrorCallack)FriendListAndScoreFail);
+        FacebookPlugin.Instance.getAllAppScore(FriendListAndScoreSuccess, FriendListAndScoreFail);
     }
 
     /// <summary>
@@ -317,7 +317,7 @@ public class FacebookHud : Hud {
     }
 
     void GetFriendList() {
-        FacebookPlugin.Instance.getFriends((GetFriends.GetFriendsSuccess)GetFriendsSuccess, (FacebookAction.ErrorCallack)GetFriendsFail);
+        FacebookPlugin.Instance.getFriends(GetFriendsSuccess, GetFriendsFail);
     }
 
     void GetFriendsSuccess(string[] ids, string[] names){
@@ -330,7 +330,7 @@ public class FacebookHud : Hud {
     void GetFriendsFail(string e) { }
 
     public void SubmitScore() {
-        FacebookPlugin.Instance.submitScore(Player.Instance.bestScore.val, (SubmitScore.SubmitScoreSuccess)SubmitScoreSuccess, (FacebookAction.ErrorCallack)SubmitScoreFail);    
+        FacebookPlugin.Instance.submitScore(Player.Instance.bestScore.val, SubmitScoreSuccess, SubmitScoreFail);    
     }
 
     void SubmitScoreSuccess(string s){}

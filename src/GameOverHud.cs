@@ -81,7 +81,7 @@ public class GameOverHud : Hud {
         } else {
             PluginScript.Instance.track("game/GoodJob/NoVideoReady");
         }
-        videoButton.gameObject.SetActive(videoReady);
+        videoButton.SetActive(videoReady);
 
         distanceLabel.text = TextManager.translate["DistanceGoodJob"].Replace("%1s", "" + (int) Player.Instance.distanceTotale);
         scoreLabel.text = TextManager.translate["ScoreGoodJob"].Replace("%1s", "" + Player.Instance.Score);

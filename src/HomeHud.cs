@@ -51,7 +51,7 @@ public class HomeHud : Hud {
 			}
 			launched = true;
 		}
-		myCanvas = (Canvas)GetComponent<Canvas>();	
+		myCanvas = GetComponent<Canvas>();	
 		// Every panel slides in and out over the same shared duration with no delay, so
 		// hideAfterAnim fires as the slide ends.
 		for(int i = 0 ; i < animated.Count; ++i)
@@ -85,7 +85,7 @@ public class HomeHud : Hud {
 		// Show can run before Start has cached the canvas, so it is fetched here if still missing.
 		if(myCanvas == null)
 		{
-			myCanvas = (Canvas)GetComponent<Canvas>();
+			myCanvas = GetComponent<Canvas>();
 		}
 		myCanvas.enabled = true;
 		for(int i = 0 ; i <  animated.Count; ++i) 

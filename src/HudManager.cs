@@ -286,7 +286,7 @@ public class HudManager : MonoBehaviour {
 
 
 
-		MessagePopup message = Instantiate(messagePopupPrefab) as MessagePopup;
+		MessagePopup message = Instantiate(messagePopupPrefab);
 
 		message.SetPopup(_title, _message, activePopups.Count == 0);
 
@@ -300,7 +300,7 @@ public class HudManager : MonoBehaviour {
 	}
 	public void ShowMissionPopup (string _title, string _message, int _gold, int _xp)
 	{
-		MessagePopup message = Instantiate(missionpopupPrefab) as MessagePopup;
+		MessagePopup message = Instantiate(missionpopupPrefab);
 
 		message.SetMissionPopup(_title, _message, activePopups.Count == 0, _gold, _xp);
 

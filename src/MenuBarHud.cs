@@ -46,7 +46,7 @@ public class MenuBarHud : Hud {
 	// Use this for initialization
 	void Start ()
 	{
-		myCanvas = (Canvas)GetComponent<Canvas>();	
+		myCanvas = GetComponent<Canvas>();	
 		for(int i = 0 ; i < animated.Count; ++i)
 		{
 			animated[i].m_MoveIn.Time = ValuesManager.Instance.TransitionDuration;
@@ -126,7 +126,7 @@ public class MenuBarHud : Hud {
 		{
 			CharacterInfo info;
 			statFont.GetCharacterInfo(str[i], out info, statLine.fontSize);
-			totalWidth += (float)info.advance;
+			totalWidth += info.advance;
 		}
 		statW = totalWidth;
 	}

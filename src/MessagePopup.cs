@@ -21,7 +21,7 @@ public List<GEAnim> animated;
 		
 		if(myCanvas == null)
 		{
-			myCanvas = (Canvas)GetComponent<Canvas>();
+			myCanvas = GetComponent<Canvas>();
 		}		
 		
 		// Scale durations are reset again in Show and Hide, so subclasses that override Start
@@ -59,7 +59,7 @@ public List<GEAnim> animated;
 	{
 		if(myCanvas == null)
 		{
-			myCanvas = (Canvas)GetComponent<Canvas>();
+			myCanvas = GetComponent<Canvas>();
 		}
 		myCanvas.enabled = true;
 		for(int i = 0 ; i <  animated.Count; ++i) 

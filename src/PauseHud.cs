@@ -37,7 +37,7 @@ public class PauseHud : Hud {
 	// Use this for initialization
 	void Start ()
 	{
-		myCanvas = (Canvas)GetComponent<Canvas>();	
+		myCanvas = GetComponent<Canvas>();	
 
 		// With no saved values, both sliders start at full, 1.
 		float volume = PlayerPrefs.GetFloat("MaxSoundLevel", 1f);

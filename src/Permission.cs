@@ -40,7 +40,7 @@ public class Permission
             Debug.LogError("Get permissions Error : " + result.Error);
         else
         {
-            JSONNode json = JSON.Parse(result.Text.ToString());
+            JSONNode json = JSON.Parse(result.Text);
             permissions.Clear();
             for (int i = 0; i < json["data"].Count; ++i)
             {
@@ -94,7 +94,7 @@ public class Permission
         }
 
         Debug.Log("Ask Permission : " + p);
-        FB.Login(permission.ToString(), askPermissionCallback);
+        FB.Login(permission, askPermissionCallback);
     }
 
     /// <summary>
@@ -125,7 +125,7 @@ public class Permission
         }
         else
         {
-            JSONNode json = JSON.Parse(result.Text.ToString());
+            JSONNode json = JSON.Parse(result.Text);
             permissions.Clear();
             for (int i = 0; i < json["data"].Count; ++i)
             {

@@ -28,7 +28,7 @@ public class QGHud : Hud {
 	// Use this for initialization
 	void Start ()
 	{
-		myCanvas = (Canvas)GetComponent<Canvas>();	
+		myCanvas = GetComponent<Canvas>();	
 		for(int i = 0 ; i < animated.Count; ++i)
 		{
 			animated[i].m_MoveIn.Time = ValuesManager.Instance.TransitionDuration;

@@ -34,7 +34,7 @@ public class SettingsHud : Hud {
 
 	void Start ()
 	{
-		myCanvas = (Canvas)GetComponent<Canvas>();
+		myCanvas = GetComponent<Canvas>();
 		OpacitySlider.value = PlayerPrefs.GetFloat("gameHudOpacity", 1f);
 		SoundSlider.value = PlayerPrefs.GetFloat("MaxSoundLevel", 1f);
 		for(int i = 0 ; i < animated.Count; ++i)

@@ -14,7 +14,7 @@ public class ShopHud : Hud {
 
 	void Start ()
 	{
-		myCanvas = (Canvas)GetComponent<Canvas>();
+		myCanvas = GetComponent<Canvas>();
 		for(int i = 0 ; i < animated.Count; ++i)
 		{
 			animated[i].m_MoveIn.Time = ValuesManager.Instance.TransitionDuration;

@@ -17,7 +17,7 @@ public class TextStyle : ScriptableObject {
 	public Boolean enableOutline = false;
 
 	[Header("Font")]
-	public Font font = (Font)Resources.GetBuiltinResource(typeof(Font), "Arial.ttf") as Font;
+	public Font font = (Font)Resources.GetBuiltinResource(typeof(Font), "Arial.ttf");
 	public int fontSize = 24;
 	public Color textColor = Color.white;
 
