@@ -362,7 +362,6 @@ public class HudManager : MonoBehaviour {
 	/// </summary>
 	public void initUnityAds (bool test)
 	{
-		bool ready = Advertisement.isReady();
 		if (Advertisement.isSupported == false) {
 			return;
 		}

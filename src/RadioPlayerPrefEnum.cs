@@ -26,8 +26,7 @@ public class RadioPlayerPrefEnum<E, Preference, Field> : MonoBehaviour where Pre
 
 		btn = GetComponent<Button>();
 		btn.onClick.AddListener(delegate {
-			var pref = preference.f;
-			pref.val = value;
+			preference.f.val = value;
 		});
 		selected = preference.f.val.Equals (value);
 		preference.f.onchange += delegate(E i) {

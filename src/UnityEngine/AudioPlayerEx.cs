@@ -114,10 +114,8 @@ public class AudioPlayerEx
 	}
 	public static void Muting(AudioClipEx clip)
 	{
-		int i=0;
-		AudioSource[] temp= listAudio;
-		for(i=0;i<temp.Length;i++){
-			AudioSource audio=temp[i];
+		for(int i=0;i<listAudio.Length;i++){
+			AudioSource audio=listAudio[i];
 			if(audio != null && audio.isPlaying && audio.clip.name.Equals(clip.name))
 			{
 				// Clearing the flag keeps a raised ceiling from lifting a track that is fading
@@ -129,10 +127,8 @@ public class AudioPlayerEx
 	
 	public static void unMuting(AudioClipEx clip)
 	{
-		int i=0;
-		AudioSource[] temp= listAudio;
-		for(i=0;i<temp.Length;i++){
-			AudioSource audio=temp[i];
+		for(int i=0;i<listAudio.Length;i++){
+			AudioSource audio=listAudio[i];
 			if(audio != null && audio.isPlaying && audio.clip.name.Equals(clip.name))
 			{
 
@@ -156,9 +152,8 @@ public class AudioPlayerEx
 	{
 		if (!musicEnabled) return null;
 		
-		AudioSource[] temp= listAudio;
-		for(int i=0;i<temp.Length;i++){
-			AudioSource audio=temp[i];
+		for(int i=0;i<listAudio.Length;i++){
+			AudioSource audio=listAudio[i];
 			if(audio != null && !audio.isPlaying)
 			{
 				// A track started at zero volume is left unflagged, so raising the ceiling does
