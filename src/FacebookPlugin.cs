@@ -77,8 +77,8 @@ public class FacebookPlugin : MonoBehaviour {
 
     public void Login(Login.LoginSuccess success = null, FacebookAction.ErrorCallack fail = null)
     {
-        Login await = new Login(success, fail);
-        await.Execute();
+        Login login = new Login(success, fail);
+        login.Execute();
     }
 
     /// <summary>

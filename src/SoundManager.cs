@@ -56,7 +56,7 @@ public class SoundManager : MonoBehaviour {
 		float old = MaxSoundLevel;
 		level = v;
 		PlayerPrefs.SetFloat("MaxSoundLevel", v);
-		AudioPlayerEx.SetMaxVolumeTest(MaxSoundLevel, old);
+		AudioPlayerEx.SetMaxVolume(MaxSoundLevel, old);
 		SoundEventManager.I.SetMaxVolume(MaxSoundLevel);
 	}
 
@@ -73,7 +73,7 @@ public class SoundManager : MonoBehaviour {
 			return;
 		float old = MaxSoundLevel;
 		dropped = d;
-		AudioPlayerEx.SetMaxVolumeTest(MaxSoundLevel, old);
+		AudioPlayerEx.SetMaxVolume(MaxSoundLevel, old);
 		SoundEventManager.I.SetMaxVolume(MaxSoundLevel);
 	}
 

@@ -75,11 +75,11 @@ public class SurchauffeBar : MonoBehaviour {
 			Ray tapRay = Camera.main.ScreenPointToRay(Input.mousePosition);
 			Vector3 dest=tapRay.origin + tapRay.direction*50.0f;
 			
-			StartCoroutine(MyFunction(dest));
+			StartCoroutine(CountShotIfMissed(dest));
 		}
 	}
 
-	IEnumerator MyFunction(Vector3 dest) {
+	IEnumerator CountShotIfMissed(Vector3 dest) {
 		// The 0.05 s wait lets a target hit in the same tap set touchedSomething first. If it is
 		// set, the flag is consumed and no shot counts.
 		yield return new WaitForSeconds(0.05f);

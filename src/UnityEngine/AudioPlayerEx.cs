@@ -297,7 +297,7 @@ public class AudioPlayerEx
 	/// new value. For example, moving the ceiling from 0.5 to 0.8 takes a flagged track from 0.5 to
 	/// 0.8 and leaves effects at 0.5.
 	/// </summary>
-	public static void SetMaxVolumeTest(float v,float OldMax){
+	public static void SetMaxVolume(float v,float OldMax){
 		if(v==OldMax){
 			return;
 		}
